@@ -1,0 +1,6 @@
+namespace Sylavex.EngineeringService.Settings;
+
+public static class EngineeringServiceSettings
+{
+    public const string GroupName = "EngineeringService";
+}

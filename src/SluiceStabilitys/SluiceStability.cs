@@ -1,0 +1,9 @@
+namespace Sylavex.EngineeringService.SluiceStabilitys
+{
+    public class SluiceStability
+    {
+        public SluiceStability()
+        {
+        }
+    }
+}
