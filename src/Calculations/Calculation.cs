@@ -3,7 +3,6 @@ using System;
 using Volo.Abp.Domain.Entities.Auditing;
 using Volo.Abp.MultiTenancy;
 using Sylavex.EngineeringService.commons;
-using Sylavex.EngineeringService.OrganizationStructures;
 using System.ComponentModel.DataAnnotations;
 
 namespace Sylavex.EngineeringService.Calculations

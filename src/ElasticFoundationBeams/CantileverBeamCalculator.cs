@@ -64,8 +64,8 @@ public static class CantileverBeamCalculator
         }
         
         // 悬臂梁只有固定端A的反力
-        double RA = -totalForce;
-        double MA = totalMoment;
+        double RA = totalForce;
+        double MA = -totalMoment;
 
         return (RA, MA);
     }

@@ -904,6 +904,7 @@ public class ElasticFoundationBeam : FullAuditedAggregateRoot<Guid>, IMultiTenan
         load.ForceType = 0;  
 
         loadList.Add(load);
+        LoadListStr = JsonSerializer.Serialize(loadList);
     }
 
 }  

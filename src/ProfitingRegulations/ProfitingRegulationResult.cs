@@ -1,7 +1,6 @@
 using Sylavex.EngineeringService.commons;
 using System;
 using System.ComponentModel.DataAnnotations.Schema;
-using Volo.Abp.Auditing;
 using Volo.Abp.Domain.Entities;
 using Volo.Abp.Domain.Entities.Auditing;
 using Volo.Abp.MultiTenancy;

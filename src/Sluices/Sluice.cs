@@ -80,7 +80,7 @@ namespace Sylavex.EngineeringService.Sluices
 
                 if (!FlagNarrow) //非窄缝
                 {
-                    Bs = B0SumCal;
+                    if (B0SumCal != 0) Bs = B0SumCal;
 
                     if (!FlagMulti) //单孔
                     {

@@ -59,7 +59,9 @@ namespace Sylavex.EngineeringService.WaterHammers
         /// </summary>
         public void PwhSub()
         {
-
+            Calculate();
+            jgshow();
+            PwhResultList = hrList;
         }
         #endregion
 
