@@ -56,7 +56,6 @@ namespace Sylavex.ClassLibrary
         public void BulgeCal(Point center)
         {
             double theta = Sweep(Angle(center, PointStart), Angle(center, PointEnd));
-            if (theta == 0) theta = 2 * Math.PI;
             Bulge = Math.Tan(theta / 4);
         }
 
@@ -87,7 +86,7 @@ namespace Sylavex.ClassLibrary
                 double fx = sx - cx, fy = sy - cy;
                 double qa = dx * dx + dy * dy, qb = 2 * (fx * dx + fy * dy), qc = fx * fx + fy * fy - r * r;
                 double disc = qb * qb - 4 * qa * qc;
-                if (qa < Eps || disc < 0) return null;
+                if (disc < 0) return null;
                 double[] roots = disc == 0 ? [-qb / (2 * qa)] : [(-qb - Math.Sqrt(disc)) / (2 * qa), (-qb + Math.Sqrt(disc)) / (2 * qa)];
                 foreach (double s in roots)
                 {
