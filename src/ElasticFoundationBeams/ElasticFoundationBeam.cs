@@ -229,7 +229,7 @@ public class ElasticFoundationBeam : FullAuditedAggregateRoot<Guid>, IMultiTenan
             {
                 if (LoadList[i].ForceType == 0)                                                  //集中力
                 {
-                    x = (int)((LoadList[i].DistOA + N1 * C + SectepC2 + 0.5 * C) / C);                       //集中荷载所在区间：N1表示左则多出的区段数，0.5C对应余数C/2是否进一算
+                    x = (int)((LoadList[i].DistOA + N1 * C - SectepC2) / C) + 1;                       //集中荷载所在区间：N1表示左则多出的区段数
                     Lc = LoadList[i].DistOA + N1 * C - SectepC2 - (x - 1) * C;                           //集中荷载在起始点到区段左端点的距离
                     Lf[x - 1] = Lf[x - 1] + LoadList[i].ForceSingleValue * (1 - Lc / C);               //左端点集中荷载
                     if (Lc != 0)
@@ -237,9 +237,9 @@ public class ElasticFoundationBeam : FullAuditedAggregateRoot<Guid>, IMultiTenan
                 }
                 else                                                                            //均布荷载到等分布的转换
                 {
-                    if (LoadList[i].ForceType == 1)    //均布
+                    if (LoadList[i].ForceType == 1)    //集中力偶
                         continue;
-                    else if (LoadList[i].ForceType == 2)       //三角形
+                    else if (LoadList[i].ForceType == 2)       //均布
                             LoadList[i].ForceBValue = LoadList[i].ForceAValue;
                     int Lx;                                                                         //初始区间
                     int Ly;                                                                         //终止区间
@@ -250,7 +250,7 @@ public class ElasticFoundationBeam : FullAuditedAggregateRoot<Guid>, IMultiTenan
                     double Q;                                                                       //每段分布荷载的等效集中荷载
                     double S;                                                                       //分布荷载的形心位置
                     Lx = (int)((LoadList[i].DistOA + N1 * C - SectepC2) / C) + 1;                       //分布荷载起始点所在的区间
-                    Ly = (int)((LoadList[i].DistOB + N1 * C - SectepC2 + 0.5 * C) / C) + 1;               //分布荷载终止点所在的区间
+                    Ly = (int)((LoadList[i].DistOB + N1 * C - SectepC2 + C) / C) + 1;               //分布荷载终止点所在的区间的下一区间
                     for (int j = Lx; j < Ly; j++)                                               //计算均布荷载转化成均布集中荷载的对区间连续段
                     {
                         if (LoadList[i].DistOA < (j - N1 - 1) * C + SectepC2)                       //对终止段进行限制，不能大于后一个区段
@@ -308,7 +308,7 @@ public class ElasticFoundationBeam : FullAuditedAggregateRoot<Guid>, IMultiTenan
         //正常空间刚度法时编译模式
         bool FlagDug = false;
         string path = "";
-        System.IO.StreamWriter sw = new System.IO.StreamWriter(path + "WinklerBeamOut.txt", false);
+        using System.IO.StreamWriter sw = new System.IO.StreamWriter(path + "WinklerBeamOut.txt", false);
         //
         String s1 = "";
         String s2 = "";
@@ -866,7 +866,7 @@ public class ElasticFoundationBeam : FullAuditedAggregateRoot<Guid>, IMultiTenan
             elasticFoundationBeamResult.CalculationID = this.CalculationElasticFoundationBeamResultID!;                              
             elasticFoundationBeamResult.Num = i;
             elasticFoundationBeamResult.Dist = D2 + i*C;
-            elasticFoundationBeamResult.X = X[i+1];
+            elasticFoundationBeamResult.X = X[i];
             elasticFoundationBeamResult.Pp = PP[i];
             elasticFoundationBeamResult.Qz = QZ[i];
             elasticFoundationBeamResult.Qy = QY[i];
