@@ -74,8 +74,7 @@ public class Load
             if (ForceType == 0) return ForceSingleValue;
             else if (ForceType == 1)
             {
-                if (DistOA == 0) DistOA = 0.1;
-                return ForceM / DistOA;
+                return ForceM / (DistOA == 0 ? 0.1 : DistOA);
             }
             else if (ForceType == 2) return ForceAValue * DistAB;
             else return (ForceAValue + ForceBValue) / 2 * DistAB;

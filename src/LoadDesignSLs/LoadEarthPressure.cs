@@ -197,7 +197,7 @@ public class LoadEarthPressure
     /// <summary>
     /// 库伦公式计算土压力系数
     /// </summary>
-    public double KaCoulomb { get; set; }
+    public double KaCoulomb { get { return kaCoulomb(); } }
     /// <summary>
     /// 库仑公式计算土压力系数
     /// </summary>

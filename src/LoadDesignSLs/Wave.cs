@@ -103,7 +103,7 @@ namespace Sylavex.EngineeringService.LoadDesignSLs
                 double _35 = 0.13 * Math.Tanh(_33) * Math.Tanh(_34) * (WaveW * WaveW) / Waveg;
                 if (WaveWaveMethod == 1 && WaveW10 * 1.5 < 26.5 && WaveD < 7500)
                 {//莆竿河道
-                    double _37 = 0.00625 * Math.Pow(WaveW, 0) * Math.Pow(Waveg * WaveD / (WaveW * WaveW), 0) * WaveW * WaveW / Waveg;
+                    double _37 = 0.00625 * Math.Pow(WaveW, 1.0 / 6) * Math.Pow(Waveg * WaveD / (WaveW * WaveW), 1.0 / 3) * WaveW * WaveW / Waveg;
                     double cehp = 2;
                     int ceParaClass;
                     if (_35 / 2.23 / WaveHmAverage < 0.1)
@@ -114,7 +114,7 @@ namespace Sylavex.EngineeringService.LoadDesignSLs
                 }
                 else if (WaveWaveMethod == 2 && WaveW10 * 1.5 < 20 && WaveD < 20000)
                 {//大型水库
-                    double _38 = 0.0076 * Math.Pow(WaveW, 0) * Math.Pow(Waveg * WaveD / (WaveW * WaveW), 0) * WaveW * WaveW / Waveg;
+                    double _38 = 0.0076 * Math.Pow(WaveW, -1.0 / 12) * Math.Pow(Waveg * WaveD / (WaveW * WaveW), 1.0 / 3) * WaveW * WaveW / Waveg;
                     double cehp;
                     int ceParaClass;
                     if (Waveg * WaveD / (WaveW * WaveW) <= 250)
@@ -159,7 +159,7 @@ namespace Sylavex.EngineeringService.LoadDesignSLs
                 }
                 if (WaveWaveMethod == 1 && WaveW10 * 1.5 < 26.5 && WaveD < 7500)
                 {//莆竿河道
-                    _41 = 0.0386 * Math.Pow(Waveg * WaveD / (WaveW * WaveW), 0) * (WaveW * WaveW) / Waveg;
+                    _41 = 0.0386 * Math.Pow(Waveg * WaveD / (WaveW * WaveW), 0.5) * (WaveW * WaveW) / Waveg;
                 }
                 else if (WaveWaveMethod == 2 && WaveW10 * 1.5 < 20 && WaveD < 20000)
                 {//大型水库

@@ -18,9 +18,9 @@ public class LoadEarthPressureTests
     [Fact]
     public void Earth_pressure_methods_give_their_own_Ka()
     {
-        var coulomb = new LoadEarthPressure { EarthPressureMethod = 1, phi = 30, epsilon = 10, deltascale = 0.5 };
-        coulomb.KaCoulomb = coulomb.kaCoulomb();
+        var coulomb = new LoadEarthPressure { EarthPressureMethod = 1, phi = 30, epsilon = 10, deltascale = 0.5, gammas = 18, HSoilbehind = 6 };
         Assert.Equal(0.378397, coulomb.Ka, 6);
+        Assert.Equal(0.5 * 18 * 36 * 0.378397, coulomb.Fa, 3);
         Assert.Equal(1.0 / 3, LoadEarthPressure.kaCoulomb(30, 0), 9);
 
         // 特定荷载法：无黏聚力、无活荷载、墙背竖直且光滑时与朗肯一致；黏聚力使其减小

@@ -28,6 +28,22 @@ public class WaveTests
     }
 
     [Fact]
+    public void Wavehm_of_the_reservoir_methods_grows_with_wind_and_fetch()
+    {
+        const double g = 9.81;
+        double fetch = g * 2000 / (10 * 10);
+        var wave = new Wave { WaveW = 10, WaveD = 2000, WaveHmAverage = 20, WaveH = 20, WaveWaveMethod = 2 };
+
+        // 大型水库：gh5%/W² = 0.0076 W^(-1/12) (gD/W²)^(1/3)
+        Assert.Equal(0.0076 * Math.Pow(10, -1.0 / 12) * Math.Pow(fetch, 1.0 / 3) * 100 / g, wave.WaveHpSL274(5), 9);
+
+        // 鹤地水库：gh2%/W² = 0.00625 W^(1/6) (gD/W²)^(1/3)，gLm/W² = 0.0386 (gD/W²)^(1/2)
+        wave.WaveWaveMethod = 1;
+        Assert.Equal(0.00625 * Math.Pow(10, 1.0 / 6) * Math.Pow(fetch, 1.0 / 3) * 100 / g, wave.WaveHpSL274(2), 9);
+        Assert.Equal(0.0386 * Math.Sqrt(fetch) * 100 / g, wave.WaveLm, 9);
+    }
+
+    [Fact]
     public void WaveRpInitSub_takes_each_slope_case()
     {
         double gentle = Wave().WaveRpInitSub(1.25, 1);
