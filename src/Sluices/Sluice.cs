@@ -88,7 +88,7 @@ namespace Sylavex.EngineeringService.Sluices
                     }
                     else //算侧收缩
                     {
-                        Bb = (Bs - Nk * h - (Nk - 1) * Dz) / 2; //边墩厚
+                        Bb = (Bs - Nk * h) / 2; //边墩厚
 
                         //中孔和边孔的侧收缩
                         double Epsilon1 = 1 - 0.171 * (1 - h / (h + Dz)) * Math.Pow((h / (h + Dz)), 0.25);
@@ -126,7 +126,7 @@ namespace Sylavex.EngineeringService.Sluices
             }
             else
             {
-                Bb = (Bs - Nk * B0 - (Nk - 1) * Dz) / 2;   //边墩厚
+                Bb = (Bs - Nk * B0) / 2;   //边墩厚
 
                 //中孔和边孔的侧收缩
                 double Epsilon1 = 1 - 0.171 * (1 - B0 / (B0 + Dz)) * Math.Pow((B0 / (B0 + Dz)), 0.25);

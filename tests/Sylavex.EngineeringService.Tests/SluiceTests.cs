@@ -23,9 +23,16 @@ public class SluiceTests
 
         var multi = Init(s => { s.WaterLevelUpstream = 3.0; s.FlagMulti = true; s.Nk = 3; s.B0 = 2; });
         Assert.True(multi.SluiceDischarge());
-        Assert.Equal(4.30, multi.B0SumCal, 2);
-        Assert.Equal(530.8, multi.QCal, 1);
+        Assert.Equal(5.37, multi.B0SumCal, 2);
+        Assert.Equal(338.3, multi.QCal, 1);
         Assert.Equal(1.5, multi.Dz);
+        Assert.InRange(multi.Epsilon, 0.9, 1);
+
+        // 孔多而窄：边墩厚不能为负，迭代仍收敛
+        var many = Init(s => { s.WaterLevelUpstream = 3.0; s.FlagMulti = true; s.Nk = 6; s.B0 = 1; });
+        Assert.True(many.SluiceDischarge());
+        Assert.Equal(5.63, many.B0SumCal, 2);
+        Assert.Equal(321.0, many.QCal, 1);
 
         var narrow = Init(s => { s.FlagNarrow = true; s.Bs = 8; s.B0 = 8; });
         Assert.True(narrow.SluiceDischarge());
