@@ -59,7 +59,6 @@ public class Stab
     /// </summary>
     public void ReadCircleData()
     {
-        StreamReader fp;
         int b = 0;
         double[] XP = new double[99];
         double[] YP = new double[99];
@@ -84,7 +83,7 @@ public class Stab
         double[] BDA = new double[80];
         double[] F = new double[80];
 
-        fp = new System.IO.StreamReader("circle.int");
+        using StreamReader fp = new System.IO.StreamReader("circle.int");
         string[] words = fp.ReadLine().Split('\t');
         IWR5 = Convert.ToInt32(words[0]);
         YTENSION = Convert.ToDouble(words[1]);
@@ -149,6 +148,8 @@ public class Stab
         spIcList.Clear();
         ptIcList.Clear();
         spWpList.Clear();
+        spPhList.Clear();
+        ptPhList.Clear();
         p2ArcList.Clear();
         pArcCenterList.Clear();
         matList.Clear();
@@ -256,7 +257,7 @@ public class Stab
         foreach (var PT in (pNList))
         {
             c++;
-            outString = c.ToString() + "\t" + (-(int)PT.X).ToString() + "\t" + (-(int)PT.Y).ToString();
+            outString = c.ToString() + "\t" + (-PT.X).ToString() + "\t" + (-PT.Y).ToString();
             fp.WriteLine(outString);
         }
         c = 0;
@@ -479,12 +480,17 @@ public class Stab
                     //若Pt0坐标Y低于WL浸润线
                     if (slc.Y < slc.WL)
                     {
-                        foreach (var item in ptWithMat)
-                            if (item.Y > ptwl.Y) ptwl.Z = item.Z;
-                        ptWithMat.Add(ptwl);
-                        ptWithMat.Sort((x, y) => x.Y.CompareTo(y.Y));//重排序(从低到高)
+                        //浸润线所在土层,即其上第1个边界线的编号;其上无边界线时浸润线在地面以上,不入土柱
+                        var itemAbove = ptWithMat.Find(item => item.Y > ptwl.Y);
+                        if (itemAbove != null)
+                        {
+                            ptwl.Z = itemAbove.Z;
+                            ptWithMat.Add(ptwl);
+                            ptWithMat.Sort((x, y) => x.Y.CompareTo(y.Y));//重排序(从低到高)
+                        }
                     }
                 }
+                else slc.WL = imin - 100;
             }
             else slc.WL = imin - 100;
 
@@ -909,7 +915,7 @@ public class Stab
                 {
                     double AL2C = ALF01 - ALF0;
                     if (AL2C + ALFI > 1.5) return;
-                    double DAF1 = 1.0d / Math.Cos(AL2C + ALFI) * Math.Cos(AL2C + ALFI);
+                    double DAF1 = 1.0d / (Math.Cos(AL2C + ALFI) * Math.Cos(AL2C + ALFI));
                     M3Y = DAF1 * Math.Cos(ALFI) * Math.Cos(ALFI) * FX[i];
                     BA = -Math.Tan(ALF01 + C[i + 1] - ALF0) * Math.Cos(C[i + 1]) * Math.Cos(C[i + 1]) * FX[i + 1] +
                          Math.Tan(BC + ALFI) * Math.Cos(ALFI) * Math.Cos(ALFI) * FX[i];
@@ -1272,7 +1278,7 @@ public class Stab
                 {
                     double AL2C = ALF01 - ALF0;
                     if (AL2C + ALFI > 1.5) return;
-                    double DAF1 = 1.0d / Math.Cos(AL2C + ALFI) * Math.Cos(AL2C + ALFI);
+                    double DAF1 = 1.0d / (Math.Cos(AL2C + ALFI) * Math.Cos(AL2C + ALFI));
                     M3Y = DAF1 * Math.Cos(ALFI) * Math.Cos(ALFI) * FX[i];
                     BA = -Math.Tan(ALF01 + C[i + 1] - ALF0) * Math.Cos(C[i + 1]) * Math.Cos(C[i + 1]) * FX[i + 1] +
                          Math.Tan(BC + ALFI) * Math.Cos(ALFI) * Math.Cos(ALFI) * FX[i];
@@ -1351,7 +1357,7 @@ public class Stab
             k++;
             if (k > LSL)
             {
-                I3 = LNUM[k - 1];
+                I3 = LNUM[LSL - 1];
                 break;
             }
         }
@@ -1488,7 +1494,7 @@ public class Stab
     /// </summary>
     public void CircleCal()
     {
-        CircleCenter = new Point(-CX, -CY);
+        CircleCenter = new Point(CX, CY);
         Pline plineHalfRadiusH = new Pline(CircleCenter.X - Radius, CircleCenter.Y, CircleCenter.X + Radius, CircleCenter.Y);
         plineHalfRadiusH.BulgeCal(CircleCenter);
         Point plJlt = null;
@@ -1689,7 +1695,7 @@ public class Stab
             if (m != 1)
             {
                 double ZT_MIN_SAT = PTZ[1];
-                for (int K = 2; K < m; K++)
+                for (int K = 2; K <= m; K++)
                 {
                     if (PTZ[K] <= ZT_MIN_SAT)
                     {
@@ -1917,7 +1923,7 @@ public class Stab
             if (m != 1)
             {
                 double ZT_MIN_SAT = PTZ[1];
-                for (int K = 2; K < m; K++)
+                for (int K = 2; K <= m; K++)
                 {
                     if (PTZ[K] <= ZT_MIN_SAT)
                     {
