@@ -202,7 +202,7 @@ namespace Sylavex.EngineeringService.TunnelStructures
                     XOsz = X1sz.Clone();
                     if (PR == 1)
                     {
-                        if (XOsz[4] > 0) W1sz[I0 + 1 - 1] = 1; else W1sz[I0 + 1 - 1] = 0;
+                        if (XOsz[4] > 0) W1sz[I0 + 1] = 1; else W1sz[I0 + 1] = 0;
                     }
                 }
                 else
@@ -405,7 +405,7 @@ namespace Sylavex.EngineeringService.TunnelStructures
                             if ((JHsz[i] / 2.0 == (int)(JHsz[i] / 2.0)))
                             {
                                 d13 = FIsz[i] + d3 / Rsz[i];
-                                d8 = DOsz[i] + (d13 - FIsz[i]) * (d13 - FIsz[i]) / Fsz[i] * Fsz[i] * (DNsz[i] - DOsz[i]);
+                                d8 = DOsz[i] + (d13 - FIsz[i]) * (d13 - FIsz[i]) / (Fsz[i] * Fsz[i]) * (DNsz[i] - DOsz[i]);
                                 d17 = EOsz[i] + (E1sz[i] - EOsz[i]) / (System.Math.Sin(FIsz[i] + Fsz[i]) - System.Math.Sin(FIsz[i])) * (System.Math.Sin(d13) - System.Math.Sin(FIsz[i]));
                                 d11 = FOsz[i] + (F1sz[i] - FOsz[i]) / (System.Math.Cos(FIsz[i]) - System.Math.Cos(FIsz[i] + Fsz[i])) * (System.Math.Cos(FIsz[i]) - System.Math.Cos(d13));
                                 d12 = (d11 - d17) * System.Math.Sin(d13) * System.Math.Cos(d13);
@@ -552,7 +552,7 @@ namespace Sylavex.EngineeringService.TunnelStructures
                         if ((BX == 0) && JX)
                         {
                             GJsz7 = FEsz.Clone();
-                            GJsz = DEsz.Clone();
+                            GJsz = -DEsz;
                             for (int i = 0; i < 6; i++) GJsz[i, i] = 1 - DEsz[i, i];
                         }
                         else
@@ -581,7 +581,7 @@ namespace Sylavex.EngineeringService.TunnelStructures
                     {
                         double d13 = 0;
                         for (int i = 0; i < Msum + 1; i++) d13 += (W1sz[i] - WOsz[i]) * (W1sz[i] - WOsz[i]);
-                        if (d13 == 0)
+                        if (d13 == 0 || W2 >= 100) //判别不再变化，或判别来回变化达到迭代次数上限时，按当前判别输出成果
                         {
                             d = 1;
                             XOsz = GJsz7.Clone();
