@@ -59,8 +59,10 @@ namespace Sylavex.EngineeringService.WaterHammers
         /// </summary>
         public void PwhSub()
         {
-            Calculate();
-            jgshow();
+            if (Calculate() == 1)
+                jgshow();
+            else
+                hrList.Clear();
             PwhResultList = hrList;
         }
         #endregion
@@ -328,10 +330,14 @@ namespace Sylavex.EngineeringService.WaterHammers
 
             time = 0;
             jgnum = 0;
+            jieguo = new double[(int)(tm / dt / jp) + 2, 12];
             i = (int)(x / dx - 0);
             ij = (int)(xj / dx - 0);
             if (Condition == 1)
-                PumpBoundaryCondition();
+            {
+                if (PumpBoundaryCondition() < 0)
+                    return 2;
+            }
             else
                 UpperReservoirBoundaryCondition();
 
@@ -391,7 +397,10 @@ namespace Sylavex.EngineeringService.WaterHammers
                 jishu++;
                 ta = SylavexClassLibrary.LinearInterPolation(timetuTable, 1, time);
                 if (Condition == 1)
-                    PumpBoundaryCondition();
+                {
+                    if (PumpBoundaryCondition() < 0)
+                        return 2;
+                }
                 else
                     UpperReservoirBoundaryCondition();
                 for (i = 1; i < n; i++)
@@ -489,7 +498,7 @@ namespace Sylavex.EngineeringService.WaterHammers
                         else
                         {
                             double val1 = c1 + hn * (bt * bt + v * v) * (a0 + a1 * x) - c2 * v * v;
-                            double val2 = hn * (2 * v * (a0 + a1 * x) + a1) - x * c2 * v;
+                            double val2 = hn * (2 * v * (a0 + a1 * x) + a1) - 2 * c2 * v;
                             double deltav = -val1 / val2;
                             v = v + deltav;
                             if (Math.Abs(deltav) < 0.0002)

@@ -10,6 +10,20 @@ public class PumpWaterHammerTests
         fCalculateFlag = true, CoefficientOfRoughness = 0.012, PipeLength = 1000, jp = 8
     };
 
+    private static PumpWaterHammer Pumps()
+    {
+        var hammer = Pipe(1);
+        hammer.NumberOfPumpOne = 2;
+        hammer.qn = 0.5;
+        hammer.hn = 30;
+        hammer.nn = 1450;
+        hammer.mn = 1.2;
+        hammer.gd = 5;
+        hammer.PumpInstallationElevation = 0;
+        hammer.SurgeTankWaterLevel = 25;
+        return hammer;
+    }
+
     [Fact]
     public void PwhSub_closing_the_valve_below_a_reservoir_raises_the_head()
     {
@@ -31,6 +45,12 @@ public class PumpWaterHammerTests
         Assert.All(rows, row => Assert.Equal(50, row.L6, 9));
         Assert.True(rows.Max(row => row.tau) > 70);
         Assert.True(File.Exists("jieguom.txt"));
+
+        // 100 s、每步输出：超过 900 行
+        hammer.tm = 100;
+        hammer.jp = 1;
+        hammer.PwhSub();
+        Assert.Equal(1003, hammer.PwhResultList.Count);
     }
 
     [Theory]
@@ -38,16 +58,8 @@ public class PumpWaterHammerTests
     [InlineData(true)]
     public void PwhSub_pumps_stopping_before_a_surge_tower_slow_down(bool twoPumpTypes)
     {
-        var hammer = Pipe(1);
+        var hammer = Pumps();
         hammer.tm = 10;
-        hammer.NumberOfPumpOne = 2;
-        hammer.qn = 0.5;
-        hammer.hn = 30;
-        hammer.nn = 1450;
-        hammer.mn = 1.2;
-        hammer.gd = 5;
-        hammer.PumpInstallationElevation = 0;
-        hammer.SurgeTankWaterLevel = 25;
         if (twoPumpTypes)
         {
             hammer.FlagTwoPumpTpye = true;
@@ -67,5 +79,24 @@ public class PumpWaterHammerTests
         Assert.Equal(1, rows[0].L0, 9);
         Assert.True(rows[^1].L0 < 0.8);
         Assert.All(rows, row => Assert.Equal(25, row.tau, 9));
+    }
+
+    [Fact]
+    public void PwhSub_starts_the_pumps_at_their_operating_point_or_gives_no_rows()
+    {
+        var hammer = Pumps();
+        hammer.tm = 1;
+        hammer.PipeLength = 3000;
+        hammer.CoefficientOfRoughness = 0.02;
+        hammer.SurgeTankWaterLevel = 10;
+
+        hammer.PwhSub();
+        Assert.Equal(1.14191, hammer.PwhResultList[0].L2, 5);
+
+        // 扬程高于水泵关死扬程：无工作点，计算失败
+        hammer.SurgeTankWaterLevel = 40;
+        Assert.Equal(2, hammer.Calculate());
+        hammer.PwhSub();
+        Assert.Empty(hammer.PwhResultList);
     }
 }
