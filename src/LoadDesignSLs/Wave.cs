@@ -98,40 +98,40 @@ namespace Sylavex.EngineeringService.LoadDesignSLs
                     WaveD = 0.01;
                 if (WaveH == 0)
                     WaveH = 0.01;
-                double _33 = 0.7 * Math.Pow(Waveg * WaveHmAverage / (WaveW * WaveW), 0.7);
-                double _34 = 0.0018 * Math.Pow(Waveg * WaveD / (WaveW * WaveW), 0.45) / (0.13 * Math.Tanh(_33));
-                double _35 = 0.13 * Math.Tanh(_33) * Math.Tanh(_34) * (WaveW * WaveW) / Waveg;
+                double depthTerm = 0.7 * Math.Pow(Waveg * WaveHmAverage / (WaveW * WaveW), 0.7);
+                double fetchTerm = 0.0018 * Math.Pow(Waveg * WaveD / (WaveW * WaveW), 0.45) / (0.13 * Math.Tanh(depthTerm));
+                double hm = 0.13 * Math.Tanh(depthTerm) * Math.Tanh(fetchTerm) * (WaveW * WaveW) / Waveg;
                 if (WaveWaveMethod == 1 && WaveW10 * 1.5 < 26.5 && WaveD < 7500)
                 {//莆竿河道
-                    double _37 = 0.00625 * Math.Pow(WaveW, 1.0 / 6) * Math.Pow(Waveg * WaveD / (WaveW * WaveW), 1.0 / 3) * WaveW * WaveW / Waveg;
+                    double hp = 0.00625 * Math.Pow(WaveW, 1.0 / 6) * Math.Pow(Waveg * WaveD / (WaveW * WaveW), 1.0 / 3) * WaveW * WaveW / Waveg;
                     double cehp = 2;
                     int ceParaClass;
-                    if (_35 / 2.23 / WaveHmAverage < 0.1)
+                    if (hm / 2.23 / WaveHmAverage < 0.1)
                         ceParaClass = 1;
                     else
                         ceParaClass = 2;
-                    _35 = _37 / SylavexClassLibrary.InterPolationxy(cehp, this.WaveHpHmTableSl274_2020, ceParaClass);
+                    hm = hp / SylavexClassLibrary.InterPolationxy(cehp, this.WaveHpHmTableSl274_2020, ceParaClass);
                 }
                 else if (WaveWaveMethod == 2 && WaveW10 * 1.5 < 20 && WaveD < 20000)
                 {//大型水库
-                    double _38 = 0.0076 * Math.Pow(WaveW, -1.0 / 12) * Math.Pow(Waveg * WaveD / (WaveW * WaveW), 1.0 / 3) * WaveW * WaveW / Waveg;
+                    double hp = 0.0076 * Math.Pow(WaveW, -1.0 / 12) * Math.Pow(Waveg * WaveD / (WaveW * WaveW), 1.0 / 3) * WaveW * WaveW / Waveg;
                     double cehp;
                     int ceParaClass;
                     if (Waveg * WaveD / (WaveW * WaveW) <= 250)
                         cehp = 5;
                     else
                         cehp = 10;
-                    if (_35 / 1.80 / WaveHmAverage < 0.1)
+                    if (hm / 1.80 / WaveHmAverage < 0.1)
                         ceParaClass = 1;
                     else
                         ceParaClass = 2;
-                    _35 = _38 / SylavexClassLibrary.InterPolationxy(cehp, this.WaveHpHmTableSl274_2020, ceParaClass);
+                    hm = hp / SylavexClassLibrary.InterPolationxy(cehp, this.WaveHpHmTableSl274_2020, ceParaClass);
                 }
                 else
                 {
                     WaveWaveMethod = 0;
                 }
-                return _35;
+                return hm;
             }
         }
         #endregion
@@ -142,31 +142,31 @@ namespace Sylavex.EngineeringService.LoadDesignSLs
         {
             get
             {
-                double _41 = Waveg * WaveTm * WaveTm / (2 * Math.PI);
-                if (WaveH < 0.5 * _41)
+                double lm = Waveg * WaveTm * WaveTm / (2 * Math.PI);
+                if (WaveH < 0.5 * lm)
                 {
                     int times = 0;
-                    bool if1 = true;
+                    bool iterating = true;
                     do
                     {
-                        double _41a = _41;
-                        double _42 = 2 * Math.PI * WaveH / _41;
+                        double lmPrevious = lm;
+                        double kh = 2 * Math.PI * WaveH / lm;
 
-                        _41 = Waveg * WaveTm * WaveTm / (2 * Math.PI) * Math.Tanh(_42);
-                        if (Math.Abs(_41 - _41a) < 0.0005)
-                            if1 = false;
-                    } while (times++ > 10000 || if1);
+                        lm = Waveg * WaveTm * WaveTm / (2 * Math.PI) * Math.Tanh(kh);
+                        if (Math.Abs(lm - lmPrevious) < 0.0005)
+                            iterating = false;
+                    } while (times++ > 10000 || iterating);
                 }
                 if (WaveWaveMethod == 1 && WaveW10 * 1.5 < 26.5 && WaveD < 7500)
                 {//莆竿河道
-                    _41 = 0.0386 * Math.Pow(Waveg * WaveD / (WaveW * WaveW), 0.5) * (WaveW * WaveW) / Waveg;
+                    lm = 0.0386 * Math.Pow(Waveg * WaveD / (WaveW * WaveW), 0.5) * (WaveW * WaveW) / Waveg;
                 }
                 else if (WaveWaveMethod == 2 && WaveW10 * 1.5 < 20 && WaveD < 20000)
                 {//大型水库
 
-                    _41 = 0.331 * Math.Pow(WaveW, -0.46511627906976744) * Math.Pow(Waveg * WaveD / (WaveW * WaveW), 0.26666666666666666) * (WaveW * WaveW) / Waveg;
+                    lm = 0.331 * Math.Pow(WaveW, -1 / 2.15) * Math.Pow(Waveg * WaveD / (WaveW * WaveW), 1 / 3.75) * (WaveW * WaveW) / Waveg;
                 }
-                return _41;
+                return lm;
             }
         }
         #endregion
@@ -242,7 +242,7 @@ namespace Sylavex.EngineeringService.LoadDesignSLs
                 if (ceDamGrade + 1 < 3 && WaveWTimes >= 1.5)
                     cehz = WaveWTimes;
                 else
-                    cehz = (1.5f);
+                    cehz = 1.5;
 
             WaveW = cehz * WaveW10;
 
@@ -304,20 +304,20 @@ namespace Sylavex.EngineeringService.LoadDesignSLs
 
         public double WaveCeRp(double ceRx)
         {
-            int i_bbb;
+            int ceParaClass;
             if (Wavehm / WaveH < 0.1)
             {
-                i_bbb = 1;
+                ceParaClass = 1;
             }
             else if (Wavehm / WaveH > 0.3)
             {
-                i_bbb = 3;
+                ceParaClass = 3;
             }
             else
             {
-                i_bbb = 2;
+                ceParaClass = 2;
             }
-            return SylavexClassLibrary.InterPolationxy(ceRx, this.WaveRpRmTable, i_bbb) * (WaveRm) * SylavexClassLibrary.InterPolationxy(Wavebt, this.WaveKbtTable);
+            return SylavexClassLibrary.InterPolationxy(ceRx, this.WaveRpRmTable, ceParaClass) * (WaveRm) * SylavexClassLibrary.InterPolationxy(Wavebt, this.WaveKbtTable);
         }
 
         private double WaveRm
