@@ -11,29 +11,29 @@ namespace Sylavex.EngineeringService.Sluices
         private const double m = 0.385;
 
 
-        public double BottomBoardLength { get; set; } //i18n: 底板长度
-        public double BottomBoardWidth { get; set; } //i18n: 底板宽度
-        public double BottomBoardThickness { get; set; } //i18n: 底板厚度
-        public double QDesign { get; set; } //i18n: 设计过水量
-        public double WaterLevelUpstream { get; set; } //i18n: 设计上游水位
-        public double WaterLevelDownstream { get; set; } //i18n: 设计下游水位
-        public double ElevationSill { get; set; } //i18n: 门槛顶高程
-        public bool FlagMulti { get; set; } //i18n: 是否为多孔
-        public double Nk { get; set; } //i18n: 孔数
-        public double B0 { get; set; } //i18n: 单孔宽度
-        public bool FlagNarrow { get; set; } //i18n: 是否窄缝
-        public double Bs { get; set; } //i18n: 闸孔净宽
-        public double Dz { get; set; } //i18n: 中墩厚
-        public double QCal { get; set; }//i18n: 过闸流量
-        public double QUnitCal { get; set; } //i18n: 单宽流量
-        public double B0SumCal { get; set; } //i18n: 通过设计流量计算的孔前总水面宽度
-        public double Bb { get; set; } //i18n: 算侧收缩时边墩厚度
-        public double hs { get; set; } //i18n: 消力池深度
-        public double he { get; set; } //i18n: 护坦厚度
+        public double BottomBoardLength { get; set; } //底板长度
+        public double BottomBoardWidth { get; set; } //底板宽度
+        public double BottomBoardThickness { get; set; } //底板厚度
+        public double QDesign { get; set; } //设计过水量
+        public double WaterLevelUpstream { get; set; } //设计上游水位
+        public double WaterLevelDownstream { get; set; } //设计下游水位
+        public double ElevationSill { get; set; } //门槛顶高程
+        public bool FlagMulti { get; set; } //是否为多孔
+        public double Nk { get; set; } //孔数
+        public double B0 { get; set; } //单孔宽度
+        public bool FlagNarrow { get; set; } //是否窄缝
+        public double Bs { get; set; } //闸孔净宽
+        public double Dz { get; set; } //中墩厚
+        public double QCal { get; set; }//过闸流量
+        public double QUnitCal { get; set; } //单宽流量
+        public double B0SumCal { get; set; } //通过设计流量计算的孔前总水面宽度
+        public double Bb { get; set; } //算侧收缩时边墩厚度
+        public double hs { get; set; } //消力池深度
+        public double he { get; set; } //护坦厚度
 
-        public double sb { get; set; } //i18n: 剩余工作闸门长度
-        public double Epsilon { get; set; } //i18n: 计算侧收缩
-        public double Sigma { get; set; } //i18n: 计算淹没系数
+        public double sb { get; set; } //剩余工作闸门长度
+        public double Epsilon { get; set; } //计算侧收缩
+        public double Sigma { get; set; } //计算淹没系数
 
 
         public Guid ID { get; set; }
@@ -43,7 +43,7 @@ namespace Sylavex.EngineeringService.Sluices
         public Guid? CalculationCurveZqID { get; set; }
         //过水能力曲线
         [NotMapped]
-        public List<DischargeCapacitys.CurveZq> CurveZqList { get; set; }
+        public List<CurveZq> CurveZqList { get; set; }
 
 
         //初值设置
