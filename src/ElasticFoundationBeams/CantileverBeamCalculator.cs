@@ -11,7 +11,7 @@ namespace Sylavex.EngineeringService.ElasticFoundationBeams;
 /// </summary>
 public static class CantileverBeamCalculator
 {
-    private static (double stress,double moment ) CalculateReactions(double length,List<Load> loads)
+    private static (double force,double moment ) CalculateReactions(double length,List<Load> loads)
     {
 
         double totalForce = 0;
@@ -64,10 +64,7 @@ public static class CantileverBeamCalculator
         }
         
         // 悬臂梁只有固定端A的反力
-        double RA = totalForce;
-        double MA = -totalMoment;
-
-        return (RA, MA);
+        return (totalForce, -totalMoment);
     }
 
     /// <summary>

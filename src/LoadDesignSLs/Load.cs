@@ -11,7 +11,6 @@ namespace Sylavex.EngineeringService.LoadDesignSLs;
 public class Load
 {
 
-    private double _Lx, _Ly;
     public Guid? CalculationID { get; set; }
     /// <summary>
     /// 荷载序列
@@ -120,11 +119,11 @@ public class Load
     /// <summary>
     /// 转动力矩臂长
     /// </summary>
-    public double Lx { get => _Lx; set => _Lx = value; }
+    public double Lx { get; set; }
     /// <summary>
     /// 转动力矩臂长
     /// </summary>
-    public double Ly { get => _Ly; set => _Ly = value; }
+    public double Ly { get; set; }
     /// <summary>
     /// 总力矩
     /// </summary>

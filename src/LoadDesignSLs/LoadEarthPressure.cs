@@ -47,11 +47,11 @@ public class LoadEarthPressure
     /// <returns></returns>
     public double betaCal(double betam)
     {
-        double radians = 0;
+        double degrees = 0;
         if (betam != 0)
-            radians = Math.Atan(1 / betam) * 180 / Math.PI;
-        beta = radians;
-        return radians;
+            degrees = Math.Atan(1 / betam) * 180 / Math.PI;
+        beta = degrees;
+        return degrees;
     }
     /// <summary>
     /// 土与墙的摩擦系数可取为下列范围，无经验时及中、小型工程，
@@ -135,7 +135,7 @@ public class LoadEarthPressure
     {
         get
         {
-            return Math.Tan(epsiloncr * Math.PI / 180);
+            return Math.Tan(Radian(epsiloncr));
         }
     }
     /// <summary>
@@ -248,8 +248,7 @@ public class LoadEarthPressure
         var p3 = zq * Math.Cos(alpha - rbeta) * Math.Sin(rphi - rbeta) + zc * Math.Cos(alpha) * Math.Cos(rphi);
         var p4 = zq * Math.Cos(alpha + zeta) * Math.Sin(rphi + zeta) + zc * Math.Cos(alpha) * Math.Cos(rphi);
         var p5 = -2 * Math.Sqrt(p3 * p4);
-        var ka = td * (p1 + p2 + p5);
-        return ka;
+        return td * (p1 + p2 + p5);
     }
 
     /// <summary>

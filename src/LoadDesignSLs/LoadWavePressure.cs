@@ -93,7 +93,6 @@ public class LoadWavePressure
     /// </summary>
     public void PwSub()
     {
-        Point p = new Point();
         List<Point> P = new List<Point>();
         Wave w = new Wave();
         w.Wavebt = Beta;
@@ -112,7 +111,7 @@ public class LoadWavePressure
         }
         else
         {
-            P_K = ClassLibrary.SylavexClassLibrary.LinearInterPolation(pTableSl265_2016, 1, BuildingGrade + 1);
+            P_K = SylavexClassLibrary.LinearInterPolation(pTableSl265_2016, 1, BuildingGrade + 1);
         }
         Hp = w.WaveHpSL744(P_K);//墙前波峰高度(m)
         if (FlagSlope)
@@ -127,29 +126,20 @@ public class LoadWavePressure
                 if (H >= Lm / 2)
                 {
                     Pw = (1 / 4.0) * Gammaw * Lm * (Hp + Hz);
-                    p = new Point(0, H, 0);
-                    P.Add(p);
-                    p = new Point(0, H + Hz + Hp, 0);
-                    P.Add(p);
-                    p = new Point(-Lm * 0.5, H - 0.5 * Lm, 0);
-                    P.Add(p);
-                    p = new Point(0, H, 0);
-                    P.Add(p);
+                    P.Add(new Point(0, H, 0));
+                    P.Add(new Point(0, H + Hz + Hp, 0));
+                    P.Add(new Point(-Lm * 0.5, H - 0.5 * Lm, 0));
+                    P.Add(new Point(0, H, 0));
                 }
                 else
                 {
                     Pf = Hp * 2 / (Math.Pow(Math.E, (2.0d * Math.PI * H / Lm)) + Math.Pow(Math.E, -(2.0d * Math.PI * H / Lm)));
                     Pw = (1 / 2.0) * Gammaw * ((Hp + Hz) * (H + Pf) + H * Pf);
-                    p = new Point();
-                    P.Add(p);
-                    p = new Point(0, H + Hz + Hp, 0);
-                    P.Add(p);
-                    p = new Point(-(Hz + Hp) * (H + Pf) / (H + Hz + Hp), H, 0);
-                    P.Add(p);
-                    p = new Point(-Pf, 0, 0);
-                    P.Add(p);
-                    p = new Point();
-                    P.Add(p);
+                    P.Add(new Point());
+                    P.Add(new Point(0, H + Hz + Hp, 0));
+                    P.Add(new Point(-(Hz + Hp) * (H + Pf) / (H + Hz + Hp), H, 0));
+                    P.Add(new Point(-Pf, 0, 0));
+                    P.Add(new Point());
                 }
             }
             else//(d)作用在有胸墙的直墙式建筑物上的波浪静水压力
@@ -158,24 +148,17 @@ public class LoadWavePressure
                     Lambda = 0.6;
                 else
                     Lambda = 0.5;
-                Ki = ClassLibrary.SylavexClassLibrary.LinearInterPolation(KiTableSL744_2016, -1, BottomSlope);//查表D.0.4;
+                Ki = SylavexClassLibrary.LinearInterPolation(KiTableSL744_2016, -1, BottomSlope);//查表D.0.4;
                 P0 = Ki * Gammaw * Hp;//墙底处液压力
                 Pw = (1 / 2.0) * P0 * ((1.5 - 0.5 * Lambda) * Hp + (0.7 + Lambda) * H);
-                p = new Point();
-                P.Add(p);
-                p = new Point(0, H + Hp, 0);
-                P.Add(p);
-                p = new Point(-P0, H, 0);
-                P.Add(p);
-                p = new Point(-0.7 * P0, H - 0.5 * Hp, 0);
-                P.Add(p);
-                p = new Point(-Lambda * P0, 0, 0);
-                P.Add(p);
-                p = new Point();
-                P.Add(p);
+                P.Add(new Point());
+                P.Add(new Point(0, H + Hp, 0));
+                P.Add(new Point(-P0, H, 0));
+                P.Add(new Point(-0.7 * P0, H - 0.5 * Hp, 0));
+                P.Add(new Point(-Lambda * P0, 0, 0));
+                P.Add(new Point());
             }
-            double value;
-            var wPoint = SylavexClassLibrary.GetAreaBaryCenterFromPoints(P, out value);
+            var wPoint = SylavexClassLibrary.GetAreaBaryCenterFromPoints(P, out _);
             Ly = wPoint.Y;
         }
     }
