@@ -19,7 +19,7 @@ public class ElasticFoundationBeam : FullAuditedAggregateRoot<Guid>, IMultiTenan
     public bool FlagSideLoad;                                                   //板件是否受侧位水平荷载(0:无 1:有)
     double[] X,PP,QZ,QY,M;
     public Guid? TenantId { get; set; } 
-    public System.String CascadeId { get; set; }
+    public string CascadeId { get; set; }
     public Guid? CalculationID { get; set; }                                //对应计算书ID
     [NotMapped]
     public Calculation Calculation { get; set; } = null!;                       //计算书
@@ -30,8 +30,7 @@ public class ElasticFoundationBeam : FullAuditedAggregateRoot<Guid>, IMultiTenan
             if (LoadListStr=="" || LoadListStr == null)
                 return new List<Load>();
             else {
-                List<Load> loadList = JsonSerializer.Deserialize<List<Load>>(LoadListStr)!;
-                return loadList; 
+                return JsonSerializer.Deserialize<List<Load>>(LoadListStr)!;
             }
         }
     }
@@ -66,9 +65,9 @@ public class ElasticFoundationBeam : FullAuditedAggregateRoot<Guid>, IMultiTenan
             var t = 3 * Math.PI * E0 / E * Math.Pow(c, 3);   //梁换算厚度 
             var t2 = (1 - U * U) / (1 - U0 * U0);
             if (FlagPlaneStress)
-                return Math.Round(t + 0.005000000000000, 2);
+                return Math.Round(t + 0.005, 2);
             else
-                return Math.Round(t * t2 + 0.005000000000000, 2);
+                return Math.Round(t * t2 + 0.005, 2);
         }
     }
     public double BeamLengthSum { get; set; }                                   //梁的总长
@@ -201,19 +200,19 @@ public class ElasticFoundationBeam : FullAuditedAggregateRoot<Guid>, IMultiTenan
                     DistMax = LoadList[i].DistOB;
             }
         }
-        double SectepC2 = C / 2;                                                                    //边端距离
+        double EdgeDist = C / 2;                                                                    //边端距离
         if (FlagLeftMargin)                                                                         //如果设定端部截问题
-            SectepC2 = 0;                                                                           //边端距离是0
+            EdgeDist = 0;                                                                           //边端距离是0
         FlagSideLoad = false;                                                                       //默认板件不受侧位水平荷载
-        if (DistMin < SectepC2)                                                                    //用于确定荷载起始段左边相邻支座左边是否有荷载
+        if (DistMin < EdgeDist)                                                                    //用于确定荷载起始段左边相邻支座左边是否有荷载
         {
             FlagSideLoad = true;                                                                    //设定板件受侧位水平荷载
-            N1 = (int)((Math.Abs(DistMin) + SectepC2 - 0.00001) / C) + 1;                  //确定侧位水平荷载所在的段数
+            N1 = (int)((Math.Abs(DistMin) + EdgeDist - 0.00001) / C) + 1;                  //确定侧位水平荷载所在的段数
         }
         if (DistMax >= BeamLengthSum)                                                              //用于确定荷载起始段右边相邻支座右边是否有荷载
         {
             FlagSideLoad = true;                                                                    //设定板件受侧位水平荷载
-            N2 = (int)((DistMax - BeamLengthSum + SectepC2 - 0.00001) / C) + 1;            //确定侧位水平荷载所在的段数
+            N2 = (int)((DistMax - BeamLengthSum + EdgeDist - 0.00001) / C) + 1;            //确定侧位水平荷载所在的段数
         }
         LI = new double[N1];                                                                     //初始化左侧位水平荷载
         LY = new double[N2];                                                                     //初始化右侧位水平荷载
@@ -229,8 +228,8 @@ public class ElasticFoundationBeam : FullAuditedAggregateRoot<Guid>, IMultiTenan
             {
                 if (LoadList[i].ForceType == 0)                                                  //集中力
                 {
-                    x = (int)((LoadList[i].DistOA + N1 * C - SectepC2) / C) + 1;                       //集中荷载所在区间：N1表示左则多出的区段数
-                    Lc = LoadList[i].DistOA + N1 * C - SectepC2 - (x - 1) * C;                           //集中荷载在起始点到区段左端点的距离
+                    x = (int)((LoadList[i].DistOA + N1 * C - EdgeDist) / C) + 1;                       //集中荷载所在区间：N1表示左则多出的区段数
+                    Lc = LoadList[i].DistOA + N1 * C - EdgeDist - (x - 1) * C;                           //集中荷载在起始点到区段左端点的距离
                     Lf[x - 1] = Lf[x - 1] + LoadList[i].ForceSingleValue * (1 - Lc / C);               //左端点集中荷载
                     if (Lc != 0)
                         Lf[x] = Lf[x] + LoadList[i].ForceSingleValue * (Lc / C);                     //右端点集中荷载
@@ -249,23 +248,23 @@ public class ElasticFoundationBeam : FullAuditedAggregateRoot<Guid>, IMultiTenan
                     double Pr;                                                                      //每段分布荷载终止点的荷载值 
                     double Q;                                                                       //每段分布荷载的等效集中荷载
                     double S;                                                                       //分布荷载的形心位置
-                    Lx = (int)((LoadList[i].DistOA + N1 * C - SectepC2) / C) + 1;                       //分布荷载起始点所在的区间
-                    Ly = (int)((LoadList[i].DistOB + N1 * C - SectepC2 + C) / C) + 1;               //分布荷载终止点所在的区间的下一区间
+                    Lx = (int)((LoadList[i].DistOA + N1 * C - EdgeDist) / C) + 1;                       //分布荷载起始点所在的区间
+                    Ly = (int)((LoadList[i].DistOB + N1 * C - EdgeDist + C) / C) + 1;               //分布荷载终止点所在的区间的下一区间
                     for (int j = Lx; j < Ly; j++)                                               //计算均布荷载转化成均布集中荷载的对区间连续段
                     {
-                        if (LoadList[i].DistOA < (j - N1 - 1) * C + SectepC2)                       //对终止段进行限制，不能大于后一个区段
-                            L0 = (j - N1 - 1) * C + SectepC2;             //起始点转换成前一个区间的端点
+                        if (LoadList[i].DistOA < (j - N1 - 1) * C + EdgeDist)                       //对终止段进行限制，不能大于后一个区段
+                            L0 = (j - N1 - 1) * C + EdgeDist;             //起始点转换成前一个区间的端点
                         else
                             L0 = LoadList[i].DistOA;                                //保持起始点不变
-                        if (LoadList[i].DistOB > (j - N1) * C + SectepC2)                           //对终止段进行限制，不能大于当前区段
-                            L1 = (j - N1) * C + SectepC2;                     //终止点转换成当前一个段的右端点    
+                        if (LoadList[i].DistOB > (j - N1) * C + EdgeDist)                           //对终止段进行限制，不能大于当前区段
+                            L1 = (j - N1) * C + EdgeDist;                     //终止点转换成当前一个段的右端点    
                         else
                             L1 = LoadList[i].DistOB;                                //保持终止点不变                        
                         Pl = LoadList[i].ForceAValue + (L0 - LoadList[i].DistOA) * (LoadList[i].ForceBValue - LoadList[i].ForceAValue) / (LoadList[i].DistOB - LoadList[i].DistOA);    //起始点荷载
                         Pr = LoadList[i].ForceAValue + (L1 - LoadList[i].DistOA) * (LoadList[i].ForceBValue - LoadList[i].ForceAValue) / (LoadList[i].DistOB - LoadList[i].DistOA);    //终止点荷载                                                                                                            
                         S = L1 - (L1 - L0) * (2 * Pl + Pr) / (Pl + Pr) / 3;           //分布荷载的形心位置
                         Q = (L1 - L0) * (Pl + Pr) / 2;                                //每段分布荷载的等效集中荷载
-                        Lc = S + (N1 - j + 1) * C - SectepC2;                                        //分布荷载在起始段左端点的距离                    
+                        Lc = S + (N1 - j + 1) * C - EdgeDist;                                        //分布荷载在起始段左端点的距离                    
                         Lf[j - 1] = Lf[j - 1] + Q * (1 - Lc / C);                                    //左端点集中荷载      
                         if (Lc != 0)                                                           //可能有做非零判断
                             Lf[j] = (Lf[j] + Q * (Lc / C));                                          //右端点集中荷载
@@ -306,9 +305,8 @@ public class ElasticFoundationBeam : FullAuditedAggregateRoot<Guid>, IMultiTenan
     {
         ConvertMD(LoadList);
         //正常空间刚度法时编译模式
-        bool FlagDug = false;
-        string path = "";
-        using System.IO.StreamWriter sw = new System.IO.StreamWriter(path + "WinklerBeamOut.txt", false);
+        bool FlagDebug = false;
+        using System.IO.StreamWriter sw = new System.IO.StreamWriter("WinklerBeamOut.txt", false);
         //
         String s1 = "";
         String s2 = "";
@@ -340,7 +338,7 @@ public class ElasticFoundationBeam : FullAuditedAggregateRoot<Guid>, IMultiTenan
                     AA[i] = Math.PI * E0 * (1 - U * U) * Math.Pow(C, 3) / (6 * E * p3 * (1 - U0 * U0));                                         //AA(i)=pai*E0*(1-u*u)*a^3/6/EJ/(1-ud*ud )  
             }
         }
-        if (FlagDug)
+        if (FlagDebug)
         {
             s2 = "";
             s1 = "";
@@ -374,7 +372,7 @@ public class ElasticFoundationBeam : FullAuditedAggregateRoot<Guid>, IMultiTenan
         }//m 
 
         //弹性地基巩系数矩阵输出
-        if (FlagDug)
+        if (FlagDebug)
         {
             s2 = "";
             s1 = "";
@@ -411,7 +409,7 @@ public class ElasticFoundationBeam : FullAuditedAggregateRoot<Guid>, IMultiTenan
                     Y[i] = Y[i] + P[j] * W[i, j];                                     //M1方程左端常数项荷载项
                 }//j
             }//i 
-            if (FlagDug)                                                                  //梁1的柔度矩阵输出
+            if (FlagDebug)                                                                  //梁1的柔度矩阵输出
             {
                 sw.WriteLine("M1---Y");
                 s2 = "";
@@ -434,13 +432,13 @@ public class ElasticFoundationBeam : FullAuditedAggregateRoot<Guid>, IMultiTenan
             {
                 if (i <= j)
                 {
-                    W[j + M1, i + M1] = AA[1] * (Math.Pow(((i + 1 - 1) * C + D2) / C, 2) * (3 * ((j + 1 - 1) * C + D2) / C - ((i + 1 - 1) * C + D2) / C));    //AA(1)*M03((I-1)*a+a,2)*(3*M02(j,n)*a/a-M02(I,n)*a/a) 
+                    W[j + M1, i + M1] = AA[1] * (Math.Pow((i * C + D2) / C, 2) * (3 * (j * C + D2) / C - (i * C + D2) / C));    //AA(1)*M03((I-1)*a+a,2)*(3*M02(j,n)*a/a-M02(I,n)*a/a) 
                     W[i + M1, j + M1] = W[j + M1, i + M1];
                 }
                 Y[M1 + i] = Y[M1 + i] + P[M1 + j] * W[j + M1, i + M1];
             }
         }
-        if (FlagDug)
+        if (FlagDebug)
         {
             s2 = "";
             s1 = "";
@@ -483,14 +481,14 @@ public class ElasticFoundationBeam : FullAuditedAggregateRoot<Guid>, IMultiTenan
                         double p32 = p31 - L1;
                         double p41 = (M2 - 1 + j + 1) * C + D2;
                         double p42 = p41 - L1;
-                        double p5 = (AA[2] * (Math.Pow(((i + 1 - 1) * C + D3) / C, 2)) * (3 * ((j + 1 - 1) * C + D3) / C - ((i + 1 - 1) * C + D3) / C));
+                        double p5 = (AA[2] * (Math.Pow((i * C + D3) / C, 2)) * (3 * (j * C + D3) / C - (i * C + D3) / C));
                         double p6 = AA[1] * 6 / (C * C * C) * (p32 * L1 * (p42 + (p41 - p42) / 2) + (p31 - p32) * 1.0 / 2 * L1 * (2.0 / 3 * L1 + p42));
                         W[j + (M1 + M2), i + (M1 + M2)] = p6 + p5;
                         W[i + (M1 + M2), j + (M1 + M2)] = W[j + (M1 + M2), i + (M1 + M2)];
                     }
                 }
             }
-            if (FlagDug)
+            if (FlagDebug)
             {
                 sw.WriteLine("\nM3>0\n");
                 s2 = "";
@@ -544,7 +542,7 @@ public class ElasticFoundationBeam : FullAuditedAggregateRoot<Guid>, IMultiTenan
                     Y[M1 + M2 + i] = Y[M1 + M2 + i] + P[M1 + j] * W[M1 + M2 + i, j + M1];
                 }
             }
-            if (FlagDug)
+            if (FlagDebug)
             {
                 sw.WriteLine("M---Y");
                 s2 = "";
@@ -568,7 +566,7 @@ public class ElasticFoundationBeam : FullAuditedAggregateRoot<Guid>, IMultiTenan
                 A[i, j] = F[i, j] + W[i, j];                  //规划矩阵左上角方阵后面作为集中力的部分
             }
         }
-        if (FlagDug)
+        if (FlagDebug)
         {
             s2 = "";
             s1 = "";
@@ -601,7 +599,7 @@ public class ElasticFoundationBeam : FullAuditedAggregateRoot<Guid>, IMultiTenan
                         Y[i] = Y[i] - F[i, j] * LI[j];
                     }
                 }
-                if (FlagDug)
+                if (FlagDebug)
                 {
                     sw.WriteLine("M---Y---L---N1");
                     s2 = "";
@@ -628,7 +626,7 @@ public class ElasticFoundationBeam : FullAuditedAggregateRoot<Guid>, IMultiTenan
                         Y[i] = Y[i] - F[i, j] * LY[j];
                     }
                 }
-                if (FlagDug)
+                if (FlagDebug)
                 {
                     sw.WriteLine("M---Y---L---N2");
                     s2 = "";
@@ -664,11 +662,11 @@ public class ElasticFoundationBeam : FullAuditedAggregateRoot<Guid>, IMultiTenan
                 A[i, j] = -1;
                 A[j, i] = -1;
                 A[i, j + 2] = Y[i];
-                A[Msum + 1 - 1, j + 2] = -Q;
-                A[Msum + 2 - 1, j + 2] = -MK;
+                A[Msum, j + 2] = -Q;
+                A[Msum + 1, j + 2] = -MK;
             }
         }
-        if (FlagDug)
+        if (FlagDebug)
         {
             s2 = "";
             s1 = "";
@@ -701,11 +699,11 @@ public class ElasticFoundationBeam : FullAuditedAggregateRoot<Guid>, IMultiTenan
 
             for (int i = 0; i < (M2 + M3 + M4); i++)
             {
-                A[M1 + i, j] = -((i + 1 - 1) * C + D2);
+                A[M1 + i, j] = -(i * C + D2);
                 A[j, M1 + i] = A[M1 + i, j];
             }
         }
-        if (FlagDug)
+        if (FlagDebug)
         {
             s2 = "";
             s1 = "";
@@ -729,8 +727,8 @@ public class ElasticFoundationBeam : FullAuditedAggregateRoot<Guid>, IMultiTenan
             double temp, ratio;
             if (A[j, j] == 0)
             {
-                bool ym = false;
-                for (int i = j; i < (Msum + 2) && ym == false; i++)
+                bool swapped = false;
+                for (int i = j; i < (Msum + 2) && swapped == false; i++)
                 {
                     if (A[i, j] != 0)
                     {
@@ -739,11 +737,11 @@ public class ElasticFoundationBeam : FullAuditedAggregateRoot<Guid>, IMultiTenan
                             temp = A[j, k];
                             A[j, k] = A[i, k];
                             A[i, k] = temp;
-                            ym = true;
+                            swapped = true;
                         }
                     }//if(A[i,j]!=0)
                 }
-                if (ym == false)
+                if (swapped == false)
                 {
                     sw.Close();
                     return false;
@@ -765,7 +763,7 @@ public class ElasticFoundationBeam : FullAuditedAggregateRoot<Guid>, IMultiTenan
                     }
                 }
             }
-            if (FlagDug)
+            if (FlagDebug)
             {
                 sw.WriteLine("\nj=" + j + "\n");
                 s2 = "";
@@ -788,9 +786,9 @@ public class ElasticFoundationBeam : FullAuditedAggregateRoot<Guid>, IMultiTenan
         //求位移
         for (int i = 0; i < (Msum + 2); i++)
         {           //位移值
-            X[i] = A[i, Msum + 3 - 1];
+            X[i] = A[i, Msum + 2];
         }
-        if (FlagDug)
+        if (FlagDebug)
         {
             s2 = "";
             s1 = "";
@@ -807,9 +805,9 @@ public class ElasticFoundationBeam : FullAuditedAggregateRoot<Guid>, IMultiTenan
         //求结点反力
         for (int i = 0; i < Msum; i++)
         {
-            PP[i] = A[i, Msum + 3 - 1] / C;
+            PP[i] = A[i, Msum + 2] / C;
         }
-        if (FlagDug)
+        if (FlagDebug)
         {
             s2 = "";
             s1 = "";
@@ -827,9 +825,9 @@ public class ElasticFoundationBeam : FullAuditedAggregateRoot<Guid>, IMultiTenan
         SumP = 0;
         for (int i = 0; i < Msum; i++)
         {
-            SumR = SumR + A[i, Msum + 3 - 1];        //累加支座反力
+            SumR = SumR + A[i, Msum + 2];        //累加支座反力
             SumP = SumP + P[i];
-            QY[i] = SumR - SumP - 0.5 * A[i, Msum + 3 - 1];
+            QY[i] = SumR - SumP - 0.5 * A[i, Msum + 2];
             QZ[i] = QY[i] + P[i];
         }
         //求截面弯距
@@ -840,12 +838,12 @@ public class ElasticFoundationBeam : FullAuditedAggregateRoot<Guid>, IMultiTenan
             {
                 for (int j = 0; j < (Msum - i - 1); j++)
                 {
-                    p = p + (A[j + i + 1, Msum + 3 - 1] - P[j + i + 1]) * (j + 1) * C;
+                    p = p + (A[j + i + 1, Msum + 2] - P[j + i + 1]) * (j + 1) * C;
                 }
             }
-            M[i] = p + C * A[i, Msum + 3 - 1] / 8;
+            M[i] = p + C * A[i, Msum + 2] / 8;
         }
-        if (FlagDug)
+        if (FlagDebug)
         {
             s2 = "";
             s1 = "";
@@ -859,7 +857,6 @@ public class ElasticFoundationBeam : FullAuditedAggregateRoot<Guid>, IMultiTenan
             sw.WriteLine("Mmax=" + Mmax.ToString("F2") + "\t Mmin=" + Mmin.ToString("F2"));
         }
         sw.Close(); 
-        sw.Dispose();
         EfbResultList = new List<ElasticFoundationBeamResult>(); 
         for(int i=0;i<Msum;i++) {
             var elasticFoundationBeamResult = new ElasticFoundationBeamResult();
