@@ -148,23 +148,22 @@ namespace Sylavex.EngineeringService.TunnelStructures
         /// </summary>
         public double TM { set; get; }
 
-        #region 新加的属性
         /// <summary>
         ///  节段交接处坐标转换
         /// </summary>
-        public void GOSUB3000(int i, int I0, int PR, int DS)
+        public void TransformAtJoint(int i, int I0, int PR, int DS)
         {
             bool sign = false;
             //'***CLsz***
-            double j1 = ((double)JHsz[i - 1] + (double)JHsz[i]) / 2;
+            double j1 = (JHsz[i - 1] + JHsz[i]) / 2.0;
             double j0 = 0;
             if (j1 == (int)j1)
             {
                 if (JHsz[i] / 2.0 == (int)(JHsz[i] / 2.0))
                 {
                     j0 = FIsz[i - 1] + Fsz[i - 1] - FIsz[i];
-                    if (JHsz[i - 1] == JHsz[i]) j0 = System.Math.PI / 2 + j0;
-                    if (j0 == System.Math.PI / 2) sign = true;
+                    if (JHsz[i - 1] == JHsz[i]) j0 = Math.PI / 2 + j0;
+                    if (j0 == Math.PI / 2) sign = true;
                 }
                 else
                 {
@@ -178,13 +177,13 @@ namespace Sylavex.EngineeringService.TunnelStructures
             }
             else
             {
-                if (JHsz[i] / 2.0 == (int)(JHsz[i] / 2.0)) j0 = System.Math.PI / 2 - FIsz[i]; else j0 = FIsz[i - 1] + Fsz[i - 1];
-                if (j0 == System.Math.PI / 2) sign = true;
+                if (JHsz[i] / 2.0 == (int)(JHsz[i] / 2.0)) j0 = Math.PI / 2 - FIsz[i]; else j0 = FIsz[i - 1] + Fsz[i - 1];
+                if (j0 == Math.PI / 2) sign = true;
             }
             if (!sign)
             {
-                double CL1 = System.Math.Sin(j0);
-                double CL2 = System.Math.Cos(j0);
+                double CL1 = Math.Sin(j0);
+                double CL2 = Math.Cos(j0);
                 CLsz[0, 0] = CL1;
                 CLsz[0, 1] = -CL2;
                 CLsz[1, 0] = CL2;
@@ -317,7 +316,7 @@ namespace Sylavex.EngineeringService.TunnelStructures
                     break;
             }
 
-            for (int i = 0; i < Msum + 1 - 1 + 1; i++) WOsz[i] = WO;
+            for (int i = 0; i < Msum + 1; i++) WOsz[i] = WO;
             #endregion
 
             #region 求节段刚度矩阵
@@ -338,12 +337,12 @@ namespace Sylavex.EngineeringService.TunnelStructures
                 }
                 #endregion
                 int d2 = -1;
-                double g1 = System.Math.Abs(HO);
+                double g1 = Math.Abs(HO);
                 int g2 = HO > 0 ? 1 : HO == 0 ? 0 : -1;
                 for (int i = 0; i < JZ; i++)
                 {
                     double dl1;
-                    if (!(JHsz[i] / 2.0 == (int)(JHsz[i] / 2.0))) dl1 = (double)Rsz[i] / (double)Msz[i]; else dl1 = (double)Rsz[i] * (double)Fsz[i] / (double)Msz[i];
+                    if (!(JHsz[i] / 2.0 == (int)(JHsz[i] / 2.0))) dl1 = Rsz[i] / Msz[i]; else dl1 = Rsz[i] * Fsz[i] / Msz[i];
                     DLsz = new DenseVector(new double[4] { 0, dl1 / 2.0, dl1 / 2.0, dl1 });
 
                     //沿衬砌的围岩弹性抗力系数逐点计算
@@ -354,10 +353,10 @@ namespace Sylavex.EngineeringService.TunnelStructures
                         switch (JHsz[i - 1])
                         {
                             case 2:
-                                g1 -= Rsz[i - 1] * (System.Math.Cos(FIsz[i - 1]) - System.Math.Cos(FIsz[i - 1] + Fsz[i - 1]));
+                                g1 -= Rsz[i - 1] * (Math.Cos(FIsz[i - 1]) - Math.Cos(FIsz[i - 1] + Fsz[i - 1]));
                                 break;
                             case 6:
-                                g1 += Rsz[i - 1] * (System.Math.Cos(FIsz[i - 1]) - System.Math.Cos(FIsz[i - 1] + Fsz[i - 1]));
+                                g1 += Rsz[i - 1] * (Math.Cos(FIsz[i - 1]) - Math.Cos(FIsz[i - 1] + Fsz[i - 1]));
                                 break;
                             case 3:
                                 g1 -= Rsz[i - 1];
@@ -366,10 +365,10 @@ namespace Sylavex.EngineeringService.TunnelStructures
                                 g1 += Rsz[i - 1];
                                 break;
                             case 4:
-                                g1 -= Rsz[i - 1] * (System.Math.Sin(FIsz[i - 1] + Fsz[i - 1]) - System.Math.Sin(FIsz[i - 1]));
+                                g1 -= Rsz[i - 1] * (Math.Sin(FIsz[i - 1] + Fsz[i - 1]) - Math.Sin(FIsz[i - 1]));
                                 break;
                             case 8:
-                                g1 += Rsz[i - 1] * (System.Math.Sin(FIsz[i - 1] + Fsz[i - 1]) - System.Math.Sin(FIsz[i - 1]));
+                                g1 += Rsz[i - 1] * (Math.Sin(FIsz[i - 1] + Fsz[i - 1]) - Math.Sin(FIsz[i - 1]));
                                 break;
                             case 1:
                                 break;
@@ -381,7 +380,7 @@ namespace Sylavex.EngineeringService.TunnelStructures
                     {
                         if ((i1 == 0) && (i != 0) && (d1 == 1))
                         {
-                            GOSUB3000(i, d2, d, d1);
+                            TransformAtJoint(i, d2, d, d1);
                             if (d == 1)
                             {
                                 for (int i2 = 0; i2 < 6; i2++) XCsz[i, i2] = XOsz[i2];
@@ -406,10 +405,10 @@ namespace Sylavex.EngineeringService.TunnelStructures
                             {
                                 d13 = FIsz[i] + d3 / Rsz[i];
                                 d8 = DOsz[i] + (d13 - FIsz[i]) * (d13 - FIsz[i]) / (Fsz[i] * Fsz[i]) * (DNsz[i] - DOsz[i]);
-                                d17 = EOsz[i] + (E1sz[i] - EOsz[i]) / (System.Math.Sin(FIsz[i] + Fsz[i]) - System.Math.Sin(FIsz[i])) * (System.Math.Sin(d13) - System.Math.Sin(FIsz[i]));
-                                d11 = FOsz[i] + (F1sz[i] - FOsz[i]) / (System.Math.Cos(FIsz[i]) - System.Math.Cos(FIsz[i] + Fsz[i])) * (System.Math.Cos(FIsz[i]) - System.Math.Cos(d13));
-                                d12 = (d11 - d17) * System.Math.Sin(d13) * System.Math.Cos(d13);
-                                d15 = d11 * System.Math.Sin(d13) * System.Math.Sin(d13) + d17 * System.Math.Cos(d13) * System.Math.Cos(d13);
+                                d17 = EOsz[i] + (E1sz[i] - EOsz[i]) / (Math.Sin(FIsz[i] + Fsz[i]) - Math.Sin(FIsz[i])) * (Math.Sin(d13) - Math.Sin(FIsz[i]));
+                                d11 = FOsz[i] + (F1sz[i] - FOsz[i]) / (Math.Cos(FIsz[i]) - Math.Cos(FIsz[i] + Fsz[i])) * (Math.Cos(FIsz[i]) - Math.Cos(d13));
+                                d12 = (d11 - d17) * Math.Sin(d13) * Math.Cos(d13);
+                                d15 = d11 * Math.Sin(d13) * Math.Sin(d13) + d17 * Math.Cos(d13) * Math.Cos(d13);
                             }
                             else
                             {
@@ -417,8 +416,8 @@ namespace Sylavex.EngineeringService.TunnelStructures
                                 d17 = EOsz[i] + (E1sz[i] - EOsz[i]) / Rsz[i] * d3;
                             }
                             double d14 = RZ * d8;
-                            double d9 = d14 * System.Math.Sin(d13);
-                            double d10 = d14 * System.Math.Cos(d13);
+                            double d9 = d14 * Math.Sin(d13);
+                            double d10 = d14 * Math.Cos(d13);
 
                             double d4 = 0;
                             switch (JHsz[i])
@@ -436,7 +435,7 @@ namespace Sylavex.EngineeringService.TunnelStructures
                                         //'** 圆顶以中心角90至180度段
                                         PNsz[0] = d12 + d9;
                                         PNsz[1] = d15 - d10;
-                                        d4 = g1 - Rsz[i] * (System.Math.Cos(FIsz[i]) - System.Math.Cos(d13));
+                                        d4 = g1 - Rsz[i] * (Math.Cos(FIsz[i]) - Math.Cos(d13));
                                         break;
                                     }
                                 case 3:
@@ -452,7 +451,7 @@ namespace Sylavex.EngineeringService.TunnelStructures
                                         //'** 边墙中心线至基础段
                                         PNsz[0] = d12 + d10;
                                         PNsz[1] = d15 + d9;
-                                        d4 = g1 - Rsz[i] * (System.Math.Sin(d13) - System.Math.Sin(FIsz[i]));
+                                        d4 = g1 - Rsz[i] * (Math.Sin(d13) - Math.Sin(FIsz[i]));
                                         break;
                                     }
                                 case 5:
@@ -468,7 +467,7 @@ namespace Sylavex.EngineeringService.TunnelStructures
                                         //'** 底拱右对称段
                                         PNsz[0] = d12 - d9;
                                         PNsz[1] = d15 + d10;
-                                        d4 = g1 + Rsz[i] * (System.Math.Cos(FIsz[i]) - System.Math.Cos(d13));
+                                        d4 = g1 + Rsz[i] * (Math.Cos(FIsz[i]) - Math.Cos(d13));
                                         break;
                                     }
                                 case 7:
@@ -484,7 +483,7 @@ namespace Sylavex.EngineeringService.TunnelStructures
                                         //'** 边墙中心线至拱顶右部段
                                         PNsz[0] = d12 - d10;
                                         PNsz[1] = d15 - d9;
-                                        d4 = g1 + Rsz[i] * (System.Math.Sin(d13) - System.Math.Sin(FIsz[i]));
+                                        d4 = g1 + Rsz[i] * (Math.Sin(d13) - Math.Sin(FIsz[i]));
                                         break;
                                     }
                             }
@@ -536,7 +535,7 @@ namespace Sylavex.EngineeringService.TunnelStructures
                         //'**计算FEsz、DEsz
                         else
                         {
-                            if ((i1 == 0) && (i != 0)) GOSUB3000(i, d2, d, d1);
+                            if ((i1 == 0) && (i != 0)) TransformAtJoint(i, d2, d, d1);
                             HJsz = GNsz * FEsz + HNsz * dl1;
                             FEsz = HJsz.Clone();
                             GJsz = GNsz * DEsz;
@@ -642,8 +641,7 @@ namespace Sylavex.EngineeringService.TunnelStructures
                 }
             }
 
-            string s = "";
-            s = "\tJX=" + JX.ToString() + "\tBX=" + BX.ToString() + "\tLK=" + LK.ToString() + "\tRK=" + RK.ToString();
+            string s = "\tJX=" + JX.ToString() + "\tBX=" + BX.ToString() + "\tLK=" + LK.ToString() + "\tRK=" + RK.ToString();
             fp1.WriteLine(s);
             s = "\tJZ=" + JZ.ToString() + "\tHO=" + HO.ToString() + "\tHX=" + HX.ToString() + "\tHJ=" + HJ.ToString();
             fp1.WriteLine(s);
@@ -673,7 +671,6 @@ namespace Sylavex.EngineeringService.TunnelStructures
             fp1.Close();
             #endregion
         }
-        #endregion
     }
 
 
