@@ -84,8 +84,7 @@ namespace Sylavex.EngineeringService.WaterHammers
                 if (fCalculateFlag && CoefficientOfRoughness != 0)
                 {
                     double A = 1.0 / CoefficientOfRoughness * Math.Pow((d / 4), 1.0 / 6.0);
-                    double f = 8 * g / A / A;
-                    return f;
+                    return 8 * g / A / A;
                 }
                 else
                     return _f;
@@ -331,8 +330,8 @@ namespace Sylavex.EngineeringService.WaterHammers
             time = 0;
             jgnum = 0;
             jieguo = new double[(int)(tm / dt / jp) + 2, 12];
-            i = (int)(x / dx - 0);
-            ij = (int)(xj / dx - 0);
+            i = (int)(x / dx);
+            ij = (int)(xj / dx);
             if (Condition == 1)
             {
                 if (PumpBoundaryCondition() < 0)
@@ -433,25 +432,24 @@ namespace Sylavex.EngineeringService.WaterHammers
                 }
 
             }
-            string xx = "  t      b      v     bj     vj      q     h0      h7\r\n";
-            string na = @"jieguom.txt";
+            string text = "  t      b      v     bj     vj      q     h0      h7\r\n";
             System.IO.FileStream fs;
             System.IO.StreamWriter sw;
             for (int i = 0; i < jgnum; i++)
             {
                 for (int j = 0; j < 8; j++)
                 {
-                    xx += jieguo[i, j].ToString("0.000");
-                    xx += "  ";
+                    text += jieguo[i, j].ToString("0.000");
+                    text += "  ";
                 }
-                xx += "\r\n";
+                text += "\r\n";
             }
-            xx = xx.Substring(0, xx.Length - 1);
+            text = text.Substring(0, text.Length - 1);
 
-            fs = new System.IO.FileStream(na, System.IO.FileMode.Create);
+            fs = new System.IO.FileStream("jieguom.txt", System.IO.FileMode.Create);
             sw = new System.IO.StreamWriter(fs);
             //开始写入
-            sw.Write(xx);
+            sw.Write(text);
             //清空缓冲区
             sw.Flush();
             //关闭流
@@ -465,7 +463,7 @@ namespace Sylavex.EngineeringService.WaterHammers
             if (time == 0)
             {
                 int k = 0;
-                bool ff = true;
+                bool intervalChanged = true;
                 do
                 {
                     a1 = (wh[i + 1] - wh[i]) / dx;
@@ -475,8 +473,8 @@ namespace Sylavex.EngineeringService.WaterHammers
                     a1j = (wh[ij + 1] - wh[ij]) / dx;
                     a0j = wh[ij + 1] - a1j * (ij + 1) * dx;
                     int kj;
-                    bool fd = true;
-                    for (kj = 0; kj < 8 & fd; kj++)
+                    bool iterating = true;
+                    for (kj = 0; kj < 8 & iterating; kj++)
                     {
 
                         if (FlagTwoPumpTpye)
@@ -489,11 +487,11 @@ namespace Sylavex.EngineeringService.WaterHammers
                             double valj3 = hnj * (2 * vj * (a0j + a1j * xj) + a1j) - 2 * n * r * NumberOfPumpTwo * qnj * qq;
                             double det = val2 * valj3 - val3 * valj2;
                             double dv = (valj1 * val3 - val1 * valj3) / det;
-                            double degs1d = (val1 * valj2 - valj1 * val2) / det;
+                            double dvj = (val1 * valj2 - valj1 * val2) / det;
                             v = v + dv;
-                            vj = vj + degs1d;
-                            if (Math.Abs(dv) + Math.Abs(degs1d) < 0.0002)
-                                fd = false;
+                            vj = vj + dvj;
+                            if (Math.Abs(dv) + Math.Abs(dvj) < 0.0002)
+                                iterating = false;
                         }
                         else
                         {
@@ -502,16 +500,16 @@ namespace Sylavex.EngineeringService.WaterHammers
                             double deltav = -val1 / val2;
                             v = v + deltav;
                             if (Math.Abs(deltav) < 0.0002)
-                                fd = false;
+                                iterating = false;
                         }
                     }
 
-                    ii = (int)(x / dx - 0);
-                    iij = (int)(xj / dx - 0);
+                    ii = (int)(x / dx);
+                    iij = (int)(xj / dx);
 
 
                     if (ii == i && iij == ij)
-                        ff = false;
+                        intervalChanged = false;
                     else
                     {
                         i = ii;
@@ -519,7 +517,7 @@ namespace Sylavex.EngineeringService.WaterHammers
                     }
                     if (k++ > 6)
                         return -1;
-                } while (ff);
+                } while (intervalChanged);
                 b1 = (wm[i + 1] - wm[i]) / dx;
                 b0 = wm[i + 1] - b1 * (i + 1) * dx;
                 m = (bt * bt + v * v) * (b0 + b1 * x);
@@ -539,17 +537,17 @@ namespace Sylavex.EngineeringService.WaterHammers
                 vj = 2 * vaj - vbj;
 
                 int k = 0;
-                bool ff = true;
+                bool intervalChanged = true;
 
                 do
                 {
-                    i = (int)(x / dx - 0);
+                    i = (int)(x / dx);
                     a1 = (wh[i + 1] - wh[i]) / dx;
                     a0 = wh[i + 1] - a1 * (i + 1) * dx;
                     b1 = (wm[i + 1] - wm[i]) / dx;
                     b0 = wm[i + 1] - b1 * (i + 1) * dx;
 
-                    ij = (int)(xj / dx - 0);
+                    ij = (int)(xj / dx);
 
                     a1j = (wh[ij + 1] - wh[ij]) / dx;
                     a0j = wh[ij + 1] - a1j * (ij + 1) * dx;
@@ -558,7 +556,7 @@ namespace Sylavex.EngineeringService.WaterHammers
 
 
                     int kk = 0;
-                    bool fd = true;
+                    bool iterating = true;
                     do
                     {
                         if (FlagTwoPumpTpye)
@@ -592,7 +590,7 @@ namespace Sylavex.EngineeringService.WaterHammers
                             vj = vj + dvj;
                             btj = btj + dbtj;
                             if (Math.Abs(dv) + Math.Abs(dbt) < 0.0002 && Math.Abs(dvj) + Math.Abs(dbtj) < 0.0002)
-                                fd = false;
+                                iterating = false;
                         }
                         else
                         {
@@ -628,22 +626,22 @@ namespace Sylavex.EngineeringService.WaterHammers
                             v = v + deltaV;
                             bt = bt + deltaBT;
                             if (Math.Abs(deltaV) + Math.Abs(deltaBT) < 0.0002)
-                                fd = false;
+                                iterating = false;
                         }
 
                         if (kk < 10)
                             kk = kk + 1;
                         else
                             return -2;
-                    } while (fd);
+                    } while (iterating);
 
 
-                    ii = (int)(x / dx - 0);
-                    iij = (int)(xj / dx - 0);
+                    ii = (int)(x / dx);
+                    iij = (int)(xj / dx);
 
 
                     if (ii == i && iij == ij)
-                        ff = false;
+                        intervalChanged = false;
                     else
                     {
                         i = ii;
@@ -651,7 +649,7 @@ namespace Sylavex.EngineeringService.WaterHammers
                     }
                     if (k++ > 6)
                         return -3;
-                } while (ff);
+                } while (intervalChanged);
                 qp[0] = qq;
                 hp[0] = cm + b * qp[0];
             }
@@ -769,7 +767,7 @@ namespace Sylavex.EngineeringService.WaterHammers
             get
             {
                 if (bt == 0)
-                    return 4.71238898038469;
+                    return 1.5 * Math.PI;
                 else if (bt > 0)
                     return Math.PI + Math.Atan(v / bt);
                 else
@@ -790,7 +788,7 @@ namespace Sylavex.EngineeringService.WaterHammers
             get
             {
                 if (btj == 0)
-                    return 4.71238898038469;
+                    return 1.5 * Math.PI;
                 else if (btj > 0)
                     return Math.PI + Math.Atan(vj / btj);
                 else
