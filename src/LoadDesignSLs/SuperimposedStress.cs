@@ -153,24 +153,22 @@ public class SuperimposedStress
     /// <param name="condition"></param>
     public static void SSTestWriteDate(List<List<SuperimposedStress>> ssLists, bool flagAppend = false, string condition = "------------------")
     {
-        StreamWriter file1;
-        String filepath1 = "SuperimposedStressTest.dat";
-        file1 = new StreamWriter(filepath1, flagAppend, Encoding.UTF8);
-        file1.WriteLine("-----------------");
-        file1.WriteLine(condition);
-        file1.WriteLine("-----------------");
+        StreamWriter file = new StreamWriter("SuperimposedStressTest.dat", flagAppend, Encoding.UTF8);
+        file.WriteLine("-----------------");
+        file.WriteLine(condition);
+        file.WriteLine("-----------------");
         string s = "n m\t";
         foreach (var item in ssLists[0])
         { s = s + item.m.ToString("F4") + "\t"; }
-        file1.WriteLine(s);
+        file.WriteLine(s);
         foreach (var item in ssLists)
         {
             s = item[0].n.ToString("F4") + "\t";
             foreach (var item2 in item)
             { s = s + item2.K.ToString("F4") + "\t"; }
-            file1.WriteLine(s);
+            file.WriteLine(s);
         }
-        file1.Close();
-        file1.Dispose();
+        file.Close();
+        file.Dispose();
     }
 }
