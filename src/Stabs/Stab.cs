@@ -83,7 +83,7 @@ public class Stab
         double[] BDA = new double[80];
         double[] F = new double[80];
 
-        using StreamReader fp = new System.IO.StreamReader("circle.int");
+        using StreamReader fp = new StreamReader("circle.int");
         string[] words = fp.ReadLine().Split('\t');
         IWR5 = Convert.ToInt32(words[0]);
         YTENSION = Convert.ToDouble(words[1]);
@@ -231,7 +231,6 @@ public class Stab
 
         //计算
         StabCal();
-        double F1 = AB1 + AB2 + AB4 + AB0;
     }
 
     /// <summary>
@@ -354,19 +353,19 @@ public class Stab
         /*获取圆心水平线与外部多段线(土壤边界线段集)的交点位置*/
         Point plJlt = null;
         Point plJrt = null;
-        Point index;
-        Point index1 = null;
+        Point crossing;
+        Point crossingOther = null;
         foreach (Pline pl in spWpList)
         {
-            index = Pline.IntersectOfPLine(plineHalfRadiusH, pl, ref index1, true);
-            if (index != null)
+            crossing = Pline.IntersectOfPLine(plineHalfRadiusH, pl, ref crossingOther, true);
+            if (crossing != null)
             {
-                if (plJrt == null) plJrt = new Point(index.X, index.Y); else if (index.X >= plJrt.X) plJrt = index;
-                if (plJlt == null) plJlt = new Point(index.X, index.Y); else if (index.X <= plJlt.X) plJlt = index;
-                if (index1 != null)
+                if (plJrt == null) plJrt = new Point(crossing.X, crossing.Y); else if (crossing.X >= plJrt.X) plJrt = crossing;
+                if (plJlt == null) plJlt = new Point(crossing.X, crossing.Y); else if (crossing.X <= plJlt.X) plJlt = crossing;
+                if (crossingOther != null)
                 {
-                    if (index1.X >= plJrt.X) plJrt = index1;
-                    if (index1.X <= plJlt.X) plJlt = index1;
+                    if (crossingOther.X >= plJrt.X) plJrt = crossingOther;
+                    if (crossingOther.X <= plJlt.X) plJlt = crossingOther;
                 }
             }
         }
@@ -445,11 +444,11 @@ public class Stab
             int all_Mat_Layers;
             foreach (var sp in spIcList)
             {
-                index = Pline.IntersectOfPLine(plv, sp, ref ptOther, true);
-                if (index != null)
+                crossing = Pline.IntersectOfPLine(plv, sp, ref ptOther, true);
+                if (crossing != null)
                 {
-                    index.Z = sp.MatNo;
-                    ptWithMat.Add(index);
+                    crossing.Z = sp.MatNo;
+                    ptWithMat.Add(crossing);
                 }
             }
 
@@ -556,7 +555,6 @@ public class Stab
         if (FlagDebug)
         {
             StreamWriter fp = new StreamWriter("profiledebug.out");
-            String outString = "";
             String outText = "";
             outText = "NO.\tSOIL\tX\tY\tW\tRU\tC\tF\tBDA\tWL";
             fp.WriteLine(outText);
@@ -704,7 +702,6 @@ public class Stab
             {
                 double DF = 0;
                 DETE(slcList, pt2List, C1R, H, FX, V, KXYX, ref AB00, ref DF, ref B1, ref DB0, ref DR);
-                double AB11 = ITER + DF + B1 + AB00 + C1R;
                 AB00 += DR;
                 if (KXYX == 0) C1R += DB0;
                 ITER++;
@@ -943,7 +940,6 @@ public class Stab
 
     public void S(int OPTION, int ID_C, int N, double[] X, double[] Y, double[] ALF, double[] W, double[] RU, double[] C, double[] F, double[] BDA, double[] WL, double[] FQUH, double[] FDIS, double[] YSF, out double AB1, out double AB2, out double AB4)
     {
-        double RW = 9.8;
         AB1 = 0;
         AB2 = 0;
         AB4 = 0;
@@ -1499,19 +1495,19 @@ public class Stab
         plineHalfRadiusH.BulgeCal(CircleCenter);
         Point plJlt = null;
         Point plJrt = null;
-        Point index;
-        Point index1 = null;
+        Point crossing;
+        Point crossingOther = null;
         foreach (Pline pl in spWpList)
         {
-            index = Pline.IntersectOfPLine(plineHalfRadiusH, pl, ref index1, true);
-            if (index != null)
+            crossing = Pline.IntersectOfPLine(plineHalfRadiusH, pl, ref crossingOther, true);
+            if (crossing != null)
             {
-                if (plJrt == null) plJrt = new Point(index.X, index.Y); else if (index.X >= plJrt.X) plJrt = index;
-                if (plJlt == null) plJlt = new Point(index.X, index.Y); else if (index.X <= plJlt.X) plJlt = index;
-                if (index1 != null)
+                if (plJrt == null) plJrt = new Point(crossing.X, crossing.Y); else if (crossing.X >= plJrt.X) plJrt = crossing;
+                if (plJlt == null) plJlt = new Point(crossing.X, crossing.Y); else if (crossing.X <= plJlt.X) plJlt = crossing;
+                if (crossingOther != null)
                 {
-                    if (index1.X >= plJrt.X) plJrt = index1;
-                    if (index1.X <= plJlt.X) plJlt = index1;
+                    if (crossingOther.X >= plJrt.X) plJrt = crossingOther;
+                    if (crossingOther.X <= plJlt.X) plJlt = crossingOther;
                 }
             }
         }
