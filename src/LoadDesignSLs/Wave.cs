@@ -7,11 +7,11 @@ namespace Sylavex.EngineeringService.LoadDesignSLs
     {
 
 
-        #region  / <summary> 波浪计算 / </summary>
+        #region 波浪计算
         /// <summary>
         /// 波浪计算
         /// </summary>
-        #region 'ID"
+        #region ID
 
         public Guid? CalculationID { get; set; }
 
