@@ -728,7 +728,7 @@ namespace Sylavex.EngineeringService.WaterHammers
         private double[] hp = new double[11];
         private double[] qp = new double[11];
 
-        private double[,] jieguo = new double[900, 12];
+        private double[,] jieguo;
         public List<PumpWaterHammerResult> hrList = new List<PumpWaterHammerResult>();
         #endregion
 
